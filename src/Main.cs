@@ -585,7 +585,7 @@ namespace LANSettingTool
                                     //未登録のため、追加
                                     listsearchprinter.Add(pinf);
                                     //★デバイスの情報を受け取った時にメインコンポーネントで処理を実行する
-                                    backgroundWorker_printersearch.ReportProgress(-1);
+                                    backgroundWorker_printersearch.ReportProgress(-1, listsearchprinter.Count - 1);
                                     if (bllog)
                                     {
                                         OutputDebugLog("PrinterSearch:NewPrinter");
@@ -679,7 +679,7 @@ namespace LANSettingTool
             {
                 pictureBox_progress1.Visible = false;
                 pictureBox_progress2.Visible = true;
-                int ipin = listsearchprinter.Count - 1;
+                int ipin = (int)e.UserState;
                 listView_search.Items.Add(new ListViewItem(new string[] { listsearchprinter[ipin].IPaddress, listsearchprinter[ipin].Macaddress, listsearchprinter[ipin].Modelname }));
             }
             else
