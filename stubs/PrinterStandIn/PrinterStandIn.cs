@@ -88,6 +88,8 @@ namespace PrinterStandIn
                     IPAddress newMask = new IPAddress(options[1]);
                     IPAddress newGateway = new IPAddress(options[3]);
                     Console.WriteLine("received Ack from {0}: address {1}, mask {2}, gateway {3}, server {4}", from, newAddress, newMask, newGateway, server);
+                    // a printer takes a moment to apply new settings before it answers
+                    System.Threading.Thread.Sleep(300);
                     if (refusal == null)
                     {
                         address = newAddress;
