@@ -31,7 +31,7 @@ namespace LANSettingTool.Tests
         private static System.Globalization.CultureInfo startCulture;
 
         private readonly ManualResetEventSlim exited = new ManualResetEventSlim(false);
-        private readonly List<Process> printers = new List<Process>();
+        private readonly List<Printer> printers = new List<Printer>();
         private Exception failure;
 
         [DllImport("__Internal")]
@@ -75,8 +75,10 @@ namespace LANSettingTool.Tests
         {
             uiQueue.Add(() =>
             {
-                // each start begins, as a new process does, with the system's culture
+                // each start begins, as a new process does, with the system's culture and no
+                // message left over (Application.Exit leaves a quit message behind under Mono)
                 Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = startCulture;
+                Application.DoEvents();
                 try { programMain.Invoke(null, new object[] { args }); }
                 catch (Exception ex) { failure = ex; }
                 finally { exited.Set(); }
@@ -93,7 +95,7 @@ namespace LANSettingTool.Tests
 
         public Main Main
         {
-            get { return WaitFor(() => Application.OpenForms.OfType<Main>().FirstOrDefault(), "the main window"); }
+            get { return WaitFor(OpenMain, "the main window"); }
         }
 
         public T Control<T>(string name) where T : Control
@@ -139,6 +141,11 @@ namespace LANSettingTool.Tests
             return WaitFor(OpenMessageBox, null, seconds) != null ? Message() : null;
         }
 
+        private static Main OpenMain()
+        {
+            return Application.OpenForms.OfType<Main>().ToList().FirstOrDefault(f => f.IsHandleCreated && !f.IsDisposed);
+        }
+
         private static Form OpenMessageBox()
         {
             return Application.OpenForms.Cast<Form>().ToList().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
@@ -178,15 +185,74 @@ namespace LANSettingTool.Tests
             }
         }
 
-        /// <summary>Starts a printer stand-in in the printers' namespace.</summary>
-        public Process Printer(params string[] args)
+        /// <summary>Starts a printer stand-in in the printers' namespace: MAC MODEL ADDRESS MASK GATEWAY [options].</summary>
+        public Printer StartPrinter(params string[] args)
         {
-            ProcessStartInfo info = new ProcessStartInfo("ip", "netns exec lst-printers mono \"" + StubExe("PrinterStandIn") + "\" " + string.Join(" ", args.Select(a => "\"" + a + "\"")));
-            info.UseShellExecute = false;
-            info.RedirectStandardOutput = true;
-            Process printer = Process.Start(info);
+            Printer printer = new Printer(args);
             printers.Add(printer);
             return printer;
+        }
+
+        /// <summary>The rows of the printer list: IP address, MAC address, model name.</summary>
+        public string[][] Rows()
+        {
+            return On(() => Control<ListView>("listView_search").Items.Cast<ListViewItem>()
+                .Select(item => item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(sub => sub.Text).ToArray()).ToArray());
+        }
+
+        public string[][] WaitForRows(int count)
+        {
+            return WaitFor(() => Rows().Length == count ? Rows() : null, count + " rows");
+        }
+
+        /// <summary>Selects the row of this MAC as a click does (without waiting: it may open a message box).</summary>
+        public void Pick(string mac)
+        {
+            Post(() =>
+            {
+                ListViewItem item = Control<ListView>("listView_search").Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == mac);
+                item.Focused = true;
+                item.Selected = true;
+            });
+        }
+
+        /// <summary>The twelve address boxes: IP address, subnet mask, default gateway.</summary>
+        public TextBox[] Boxes
+        {
+            get
+            {
+                return new[] { "ipaddress", "mask", "gateway" }.SelectMany(name => Enumerable.Range(1, 4).Select(i => Control<TextBox>("textBox_" + name + i))).ToArray();
+            }
+        }
+
+        public string[] BoxTexts()
+        {
+            return On(() => Boxes.Select(box => box.Text).ToArray());
+        }
+
+        public void Fill(params string[] texts)
+        {
+            On(() => { for (int i = 0; i < 12; i++) Boxes[i].Text = texts[i]; });
+        }
+
+        public void ClickSend()
+        {
+            Post(() => Control<Button>("button_send").PerformClick());
+        }
+
+        /// <summary>Types these characters into the focused control, as the keyboard does (WM_CHAR).</summary>
+        public void Type(string text)
+        {
+            MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (char c in text)
+            {
+                On(() =>
+                {
+                    Control focused = Main.ActiveControl;
+                    Message m = System.Windows.Forms.Message.Create(focused.Handle, 0x0102, (IntPtr)c, IntPtr.Zero);
+                    wndProc.Invoke(focused, new object[] { m });
+                });
+            }
         }
 
         /// <summary>Waits until the program has returned from Program.Main.</summary>
@@ -198,17 +264,50 @@ namespace LANSettingTool.Tests
 
         public void Dispose()
         {
-            foreach (Process printer in printers)
-            {
-                if (!printer.HasExited) printer.Kill();
-            }
+            foreach (Printer printer in printers) printer.Stop();
             while (!exited.IsSet && OpenMessageBox() != null) Message();
-            Main main = Application.OpenForms.OfType<Main>().FirstOrDefault();
+            Main main = OpenMain();
             if (main != null) main.Invoke((Action)main.Close);
             // Mono's Application.Run, run again on one thread after a modal box, may not end when
             // its main form closes; Application.Exit ends it as the end of the process would
             if (!exited.Wait(500)) Application.Exit();
             WaitForExit();
+        }
+    }
+}
+
+namespace LANSettingTool.Tests
+{
+    /// <summary>A printer stand-in process in the printers' namespace, with what it printed.</summary>
+    public sealed class Printer
+    {
+        private readonly Process process;
+        private readonly System.Text.StringBuilder output = new System.Text.StringBuilder();
+
+        public Printer(string[] args)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("ip", "netns exec lst-printers mono \"" + AppDriver.StubExe("PrinterStandIn") + "\" " + string.Join(" ", args.Select(a => "\"" + a + "\"")));
+            info.UseShellExecute = false;
+            info.RedirectStandardOutput = true;
+            process = Process.Start(info);
+            process.OutputDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
+            process.BeginOutputReadLine();
+        }
+
+        public string Output
+        {
+            get { lock (output) return output.ToString(); }
+        }
+
+        public void WaitForOutput(string text)
+        {
+            AppDriver.WaitFor(() => Output.Contains(text) ? text : null, "printer output '" + text + "' in:\n" + Output);
+        }
+
+        public void Stop()
+        {
+            if (!process.HasExited) process.Kill();
+            process.WaitForExit();
         }
     }
 }
