@@ -235,6 +235,11 @@ namespace LANSettingTool.Tests
             On(() => { for (int i = 0; i < 12; i++) Boxes[i].Text = texts[i]; });
         }
 
+        public void WaitForSendEnabled()
+        {
+            WaitFor(() => On(() => Control<Button>("button_send").Enabled) ? "enabled" : null, "Send enabled");
+        }
+
         public void ClickSend()
         {
             Post(() => Control<Button>("button_send").PerformClick());

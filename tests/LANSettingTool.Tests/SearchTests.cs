@@ -62,7 +62,7 @@ namespace LANSettingTool.Tests
                 Assert.False(app.On(() => app.Control<Button>("button_send").Enabled));
 
                 app.Pick("02:00:00:00:00:01");
-                AppDriver.WaitFor(() => app.On(() => app.Control<Button>("button_send").Enabled) ? "enabled" : null, "Send enabled");
+                app.WaitForSendEnabled();
                 Assert.Equal(new[] { "10", "77", "0", "21", "255", "255", "255", "0", "10", "77", "0", "254" }, app.BoxTexts());
             }
         }
@@ -70,12 +70,9 @@ namespace LANSettingTool.Tests
         [Fact]
         public void AddressBoxesTakeDigitsOnlyAndMoveOnAfterThreeDigitsOrADot()
         {
-            using (AppDriver app = AppDriver.StartMain())
+            Printer printer;
+            using (AppDriver app = SendTests.StartAndPick(out printer))
             {
-                app.StartPrinter("02:00:00:00:00:01", "PX-101", "10.77.0.21", Mask, Gateway);
-                app.WaitForRows(1);
-                app.Pick("02:00:00:00:00:01");
-                AppDriver.WaitFor(() => app.On(() => app.Control<Button>("button_send").Enabled) ? "enabled" : null, "Send enabled");
                 app.Fill("", "", "", "", "", "", "", "", "", "", "", "");
                 app.On(() => app.Boxes[0].Focus());
 

@@ -15,7 +15,7 @@ namespace LANSettingTool.Tests
             printer = app.StartPrinter(new[] { Mac, "PX-101", "10.77.0.21", "255.255.255.0", "10.77.0.254" }.Concat(options).ToArray());
             app.WaitForRows(1);
             app.Pick(Mac);
-            AppDriver.WaitFor(() => app.On(() => app.Control<Button>("button_send").Enabled) ? "enabled" : null, "Send enabled");
+            app.WaitForSendEnabled();
             return app;
         }
 
