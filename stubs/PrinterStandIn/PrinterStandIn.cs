@@ -56,7 +56,7 @@ namespace PrinterStandIn
             {
                 if (!offered)
                 {
-                    Send(udp, "Discover", Packet(1, IPAddress.Any, Options(1, null, null)));
+                    Send(udp, "Discover", Packet(IPAddress.Any, Options(1, null, null)));
                 }
                 byte[] data;
                 IPEndPoint from = new IPEndPoint(IPAddress.Any, 0);
@@ -80,7 +80,7 @@ namespace PrinterStandIn
                 {
                     offered = true;
                     Console.WriteLine("received Offer from {0}: server {1}", from, server);
-                    Send(udp, "Request", Packet(1, address, Options(3, fixedServer ?? server, null)));
+                    Send(udp, "Request", Packet(address, Options(3, fixedServer ?? server, null)));
                 }
                 else if (type[0] == 5)
                 {
@@ -96,7 +96,7 @@ namespace PrinterStandIn
                         mask = newMask;
                         gateway = newGateway;
                     }
-                    Send(udp, "Request (setting result: " + (refusal ?? "success") + ")", Packet(1, address, Options(3, fixedServer ?? server, refusal ?? "")));
+                    Send(udp, "Request (setting result: " + (refusal ?? "success") + ")", Packet(address, Options(3, fixedServer ?? server, refusal ?? "")));
                 }
             }
         }
@@ -107,10 +107,10 @@ namespace PrinterStandIn
             Console.WriteLine("sent {0}: MAC {1}, address {2}, model {3}, mask {4}, gateway {5}", name, BitConverter.ToString(mac).Replace('-', ':'), address, model, mask, gateway);
         }
 
-        private static byte[] Packet(byte op, IPAddress ciaddr, byte[] options)
+        private static byte[] Packet(IPAddress ciaddr, byte[] options)
         {
             byte[] packet = new byte[HeaderLength + options.Length];
-            packet[0] = op;
+            packet[0] = 1;
             packet[1] = 1;
             packet[2] = 6;
             Array.Copy(xid, 0, packet, 4, 4);
