@@ -234,6 +234,12 @@ namespace LANSettingTool
         /// </summary>
         private void Button_search_Click(object sender, EventArgs e)
         {
+            //プリンター探索中は、そのまま探索を続ける
+            if (backgroundWorker_printersearch.IsBusy)
+            {
+                return;
+            }
+
             //★PrinterSearchFormの表示
             DispPrinterSearch = new PrinterSearch();
             DispPrinterSearch.StartPosition = System.Windows.Forms.FormStartPosition.Manual;

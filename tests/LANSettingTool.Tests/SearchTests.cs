@@ -29,6 +29,11 @@ namespace LANSettingTool.Tests
                 Assert.DoesNotContain("received Offer", outside.Output);
                 Assert.Equal(2, app.Rows().Length);
 
+                // the (hidden) search button, clicked while the search runs, leaves the search running and the window usable
+                MethodInfo onClick = typeof(Button).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                app.On(() => onClick.Invoke(app.Control<Button>("button_search"), new object[] { System.EventArgs.Empty }));
+                Assert.True(app.On(() => app.Main.Enabled && Application.OpenForms.OfType<PrinterSearch>().Count() == 0));
+
                 // the same printer, started again with another address, sends a new Request
                 first.Stop();
                 app.StartPrinter("02:00:00:00:00:01", "PX-101", "10.77.0.41", Mask, Gateway);
