@@ -477,11 +477,11 @@ namespace LANSettingTool
                                     ddHcpS.D_options = BuildDataStructure_Offer(op_offerStruct);
 
                                     byte[] ddHcpB = BuildDataStructure(ddHcpS);
-                                    int today = send(ddHcpB, IPAddresss[j], ipdata);
+                                    int result = send(ddHcpB, IPAddresss[j], ipdata);
 
                                     if (bllog)
                                     {
-                                        OutputDebugLog("Offer data is send : result = " + today.ToString());
+                                        OutputDebugLog("Offer data is send : result = " + result.ToString());
                                     }
                                 }
                             }
@@ -640,11 +640,11 @@ namespace LANSettingTool
                                             }
                                             else
                                             {
-                                                byte[] modb1 = new byte[ier-61];
-                                                System.Buffer.BlockCopy(op_requestStruct.Re_vendor, 61, modb1, 0, modb1.Length);
+                                                byte[] errb = new byte[ier-61];
+                                                System.Buffer.BlockCopy(op_requestStruct.Re_vendor, 61, errb, 0, errb.Length);
                                                 if (bllog)
                                                 {
-                                                    OutputDebugLog("  IPsetting : Failure : " + Encoding.ASCII.GetString(modb1));
+                                                    OutputDebugLog("  IPsetting : Failure : " + Encoding.ASCII.GetString(errb));
                                                 }
                                                 insend = -10;
                                             }
@@ -1019,7 +1019,7 @@ namespace LANSettingTool
                 //応答未確認
                 blsend = true;
 
-                int date = 0;
+                int waitCount = 0;
                 while (true)
                 {
                     if (blsend == false)
@@ -1032,7 +1032,7 @@ namespace LANSettingTool
                     }
 
                     //待機回数の上限に達した場合
-                    if (date == int.Parse(SettingValue[2]))
+                    if (waitCount == int.Parse(SettingValue[2]))
                     {
                         insend = -1;
                         blsend = false;
@@ -1044,7 +1044,7 @@ namespace LANSettingTool
                     }
 
                     System.Threading.Thread.Sleep(int.Parse(SettingValue[3]));
-                    date++;
+                    waitCount++;
                 }
             }
             
