@@ -23,8 +23,8 @@ namespace LANSettingTool
             int count = 0;
             string ExePath = Application.StartupPath;
             EqualDefCulture = false;
-            object obj;
-            obj = System.Threading.Thread.CurrentThread.CurrentUICulture;
+            object uiCulture;
+            uiCulture = System.Threading.Thread.CurrentThread.CurrentUICulture;
 
             if (args.Length == 0)
             {
@@ -33,7 +33,7 @@ namespace LANSettingTool
                 {
                     count = count + 1;
                     lang = "th";
-                    if ((Convert.ToString(obj).StartsWith("th")))
+                    if ((Convert.ToString(uiCulture).StartsWith("th")))
                     {
                         selLang = "th";
                         EqualDefCulture = true;
@@ -44,7 +44,7 @@ namespace LANSettingTool
                 {
                     count = count + 1;
                     lang = "ko";
-                    if ((Convert.ToString(obj).StartsWith("ko")))
+                    if ((Convert.ToString(uiCulture).StartsWith("ko")))
                     {
                         selLang = "ko";
                         EqualDefCulture = true;
@@ -55,7 +55,7 @@ namespace LANSettingTool
                 {
                     count = count + 1;
                     lang = "zh-TW";
-                    if ((Convert.ToString(obj).StartsWith("zh-TW")))
+                    if ((Convert.ToString(uiCulture).StartsWith("zh-TW")))
                     {
                         selLang = "zh-TW";
                         EqualDefCulture = true;
@@ -66,7 +66,7 @@ namespace LANSettingTool
                 {
                     count = count + 1;
                     lang = "zh-CN";
-                    if ((Convert.ToString(obj).StartsWith("zh-CN")))
+                    if ((Convert.ToString(uiCulture).StartsWith("zh-CN")))
                     {
                         selLang = "zh-CN";
                         EqualDefCulture = true;
@@ -77,7 +77,7 @@ namespace LANSettingTool
                 {
                     count = count + 1;
                     lang = "ja";
-                    if ((Convert.ToString(obj).StartsWith("ja")))
+                    if ((Convert.ToString(uiCulture).StartsWith("ja")))
                     {
                         selLang = "ja";
                         EqualDefCulture = true;
@@ -88,7 +88,7 @@ namespace LANSettingTool
                 {
                     count = count + 1;
                     lang = "ar";
-                    if ((Convert.ToString(obj).StartsWith("ar")))
+                    if ((Convert.ToString(uiCulture).StartsWith("ar")))
                     {
                         selLang = "ar";
                         EqualDefCulture = true;
@@ -99,7 +99,7 @@ namespace LANSettingTool
                 {
                     count = count + 1;
                     lang = "pt";
-                    if ((Convert.ToString(obj).StartsWith("pt")))
+                    if ((Convert.ToString(uiCulture).StartsWith("pt")))
                     {
                         selLang = "pt";
                         EqualDefCulture = true;
@@ -110,7 +110,7 @@ namespace LANSettingTool
                 {
                     count = count + 1;
                     lang = "es";
-                    if ((Convert.ToString(obj).StartsWith("es")))
+                    if ((Convert.ToString(uiCulture).StartsWith("es")))
                     {
                         selLang = "es";
                         EqualDefCulture = true;
@@ -121,7 +121,7 @@ namespace LANSettingTool
                 {
                     count = count + 1;
                     lang = "de";
-                    if ((Convert.ToString(obj).StartsWith("de")))
+                    if ((Convert.ToString(uiCulture).StartsWith("de")))
                     {
                         selLang = "de";
                         EqualDefCulture = true;
@@ -132,7 +132,7 @@ namespace LANSettingTool
                 {
                     count = count + 1;
                     lang = "it";
-                    if ((Convert.ToString(obj).StartsWith("it")))
+                    if ((Convert.ToString(uiCulture).StartsWith("it")))
                     {
                         selLang = "it";
                         EqualDefCulture = true;
@@ -143,7 +143,7 @@ namespace LANSettingTool
                 {
                     count = count + 1;
                     lang = "fr";
-                    if ((Convert.ToString(obj).StartsWith("fr")))
+                    if ((Convert.ToString(uiCulture).StartsWith("fr")))
                     {
                         selLang = "fr";
                         EqualDefCulture = true;
@@ -154,7 +154,7 @@ namespace LANSettingTool
                 {
                     count = count + 1;
                     lang = "en";
-                    if ((Convert.ToString(obj).StartsWith("en")))
+                    if ((Convert.ToString(uiCulture).StartsWith("en")))
                     {
                         selLang = "en";
                         EqualDefCulture = true;
@@ -224,19 +224,19 @@ namespace LANSettingTool
 			//【md】[v1.3]EXE実行パスを取得　-　END　-
 			mutex = new System.Threading.Mutex(false, ExeName);
 
-            string Instruction = "";
+            string osCaption = "";
             ManagementClass mc = new ManagementClass("Win32_OperatingSystem");
             ManagementObjectCollection moc = mc.GetInstances();
             foreach (ManagementObject mo in moc)
             {
-                Instruction = mo["Caption"].ToString();
+                osCaption = mo["Caption"].ToString();
             }
 
             moc.Dispose();
             mc.Dispose();
 
 			// Vistaか判定
-			if (winVersion.Version.Major < 6 || (winVersion.Version.Major == 6 && winVersion.Version.Minor == 0 && Instruction.Contains("Vista")))
+			if (winVersion.Version.Major < 6 || (winVersion.Version.Major == 6 && winVersion.Version.Minor == 0 && osCaption.Contains("Vista")))
 			{
 				if (selLang.StartsWith("ar"))
 				{
