@@ -319,7 +319,7 @@ namespace LANSettingTool
                     // MemoryStream ストリーム取得
                     MemoryStream dms = new MemoryStream(rcvData, 0, rcvData.Length);
 
-                    bool bl = true;
+                    bool blread = true;
 
                     // BinaryReader クラスの初期化
                     BinaryReader br;
@@ -343,7 +343,7 @@ namespace LANSettingTool
                         dStruct.D_options = br.ReadBytes(rcvData.Length - OPTION_OFFSET);
                     }
                     catch(System.Exception ex) {
-                        bl = false;
+                        blread = false;
                         if (bllog)
                         {
                             OutputDebugLog("Receive data: Exception:" + ex.Message);
@@ -357,7 +357,7 @@ namespace LANSettingTool
                         br = null;
                     }
 
-                    if (bl) {
+                    if (blread) {
                         if (bllog)
                         {
                             OutputDebugLog("Receive Data: OK");
@@ -422,21 +422,21 @@ namespace LANSettingTool
                                 {
                                     OutputDebugLog("Offer data is create.");
                                 }
-                                DHCPstruct ddHcpS = new DHCPstruct();
-                                ddHcpS.D_op = 2;
-                                ddHcpS.D_htype = 1;
-                                ddHcpS.D_hlen = 6;
-                                ddHcpS.D_hops = 0;
-                                ddHcpS.D_xid = dStruct.D_xid;
-                                ddHcpS.D_secs = new byte[2];
-                                ddHcpS.D_flags = dStruct.D_flags;
-                                ddHcpS.D_ciaddr = dStruct.D_ciaddr;
-                                ddHcpS.D_yiaddr = dStruct.D_yiaddr;
-                                ddHcpS.D_siaddr = dStruct.D_siaddr;
-                                ddHcpS.D_giaddr = dStruct.D_giaddr;
-                                ddHcpS.D_chaddr = dStruct.D_chaddr;
-                                ddHcpS.D_sname = dStruct.D_sname;
-                                ddHcpS.D_file = dStruct.D_file;
+                                DHCPstruct dhcs = new DHCPstruct();
+                                dhcs.D_op = 2;
+                                dhcs.D_htype = 1;
+                                dhcs.D_hlen = 6;
+                                dhcs.D_hops = 0;
+                                dhcs.D_xid = dStruct.D_xid;
+                                dhcs.D_secs = new byte[2];
+                                dhcs.D_flags = dStruct.D_flags;
+                                dhcs.D_ciaddr = dStruct.D_ciaddr;
+                                dhcs.D_yiaddr = dStruct.D_yiaddr;
+                                dhcs.D_siaddr = dStruct.D_siaddr;
+                                dhcs.D_giaddr = dStruct.D_giaddr;
+                                dhcs.D_chaddr = dStruct.D_chaddr;
+                                dhcs.D_sname = dStruct.D_sname;
+                                dhcs.D_file = dStruct.D_file;
 
                                 //Offer用Option構造体 作成
                                 op_offerStruct = new DHCPop_Offer_struct();
@@ -474,10 +474,10 @@ namespace LANSettingTool
                                     op_offerStruct.Of_serverip = new byte[] { 54, 4, sips[0], sips[1], sips[2], sips[3] };          //54 4 192.168.11.200
 
                                     //Option情報をDHCP構造体へ格納
-                                    ddHcpS.D_options = BuildDataStructure_Offer(op_offerStruct);
+                                    dhcs.D_options = BuildDataStructure_Offer(op_offerStruct);
 
-                                    byte[] ddHcpB = BuildDataStructure(ddHcpS);
-                                    int result = send(ddHcpB, IPAddresss[j], ipdata);
+                                    byte[] sendBytes = BuildDataStructure(dhcs);
+                                    int result = send(sendBytes, IPAddresss[j], ipdata);
 
                                     if (bllog)
                                     {
@@ -1006,8 +1006,8 @@ namespace LANSettingTool
             dhcs.D_options = BuildDataStructure_Ack(op_ackStruct);
 
             //送信データ作成
-            byte[] ddHcpB = BuildDataStructure(dhcs);
-            insend = send(ddHcpB, IPAddresss[sendIndex], ipdata);
+            byte[] sendBytes = BuildDataStructure(dhcs);
+            insend = send(sendBytes, IPAddresss[sendIndex], ipdata);
             if (bllog)
             {
                 OutputDebugLog("Ack data is send : result = " + insend.ToString());
@@ -1745,27 +1745,27 @@ namespace LANSettingTool
         /// <summary>
         ///★送信データの作成
         /// </summary>
-        private byte[] BuildDataStructure(DHCPstruct ddHcpS)
+        private byte[] BuildDataStructure(DHCPstruct dhcs)
         {
             byte[] retVal = null;
 
             try {
                 retVal = new byte[0];
-                AddOptionElement(new[] { ddHcpS.D_op }, ref retVal);
-                AddOptionElement(new[] { ddHcpS.D_htype }, ref retVal);
-                AddOptionElement(new[] { ddHcpS.D_hlen }, ref retVal);
-                AddOptionElement(new[] { ddHcpS.D_hops }, ref retVal);
-                AddOptionElement(ddHcpS.D_xid, ref retVal);
-                AddOptionElement(ddHcpS.D_secs, ref retVal);
-                AddOptionElement(ddHcpS.D_flags, ref retVal);
-                AddOptionElement(ddHcpS.D_ciaddr, ref retVal);
-                AddOptionElement(ddHcpS.D_yiaddr, ref retVal);
-                AddOptionElement(ddHcpS.D_siaddr, ref retVal);
-                AddOptionElement(ddHcpS.D_giaddr, ref retVal);
-                AddOptionElement(ddHcpS.D_chaddr, ref retVal);
-                AddOptionElement(ddHcpS.D_sname, ref retVal);
-                AddOptionElement(ddHcpS.D_file, ref retVal);
-                AddOptionElement(ddHcpS.D_options, ref retVal);
+                AddOptionElement(new[] { dhcs.D_op }, ref retVal);
+                AddOptionElement(new[] { dhcs.D_htype }, ref retVal);
+                AddOptionElement(new[] { dhcs.D_hlen }, ref retVal);
+                AddOptionElement(new[] { dhcs.D_hops }, ref retVal);
+                AddOptionElement(dhcs.D_xid, ref retVal);
+                AddOptionElement(dhcs.D_secs, ref retVal);
+                AddOptionElement(dhcs.D_flags, ref retVal);
+                AddOptionElement(dhcs.D_ciaddr, ref retVal);
+                AddOptionElement(dhcs.D_yiaddr, ref retVal);
+                AddOptionElement(dhcs.D_siaddr, ref retVal);
+                AddOptionElement(dhcs.D_giaddr, ref retVal);
+                AddOptionElement(dhcs.D_chaddr, ref retVal);
+                AddOptionElement(dhcs.D_sname, ref retVal);
+                AddOptionElement(dhcs.D_file, ref retVal);
+                AddOptionElement(dhcs.D_options, ref retVal);
 
                 return retVal;
             } catch (System.Exception ex) {
@@ -1784,21 +1784,21 @@ namespace LANSettingTool
         /// <summary>
         ///★送信データの作成(offer)
         /// </summary>
-        private byte[] BuildDataStructure_Offer(DHCPop_Offer_struct ddHcpS)
+        private byte[] BuildDataStructure_Offer(DHCPop_Offer_struct offerStruct)
         {
             byte[] retVal = null;
 
             try {
                 retVal = new byte[0];
-                AddOptionElement(ddHcpS.Of_tag, ref retVal);
-                AddOptionElement(ddHcpS.Of_dhcpmsg, ref retVal);
-                AddOptionElement(ddHcpS.Of_netmask, ref retVal);
-                AddOptionElement(ddHcpS.Of_release50, ref retVal);
-                AddOptionElement(ddHcpS.Of_release87, ref retVal);
-                AddOptionElement(ddHcpS.Of_release, ref retVal);
-                AddOptionElement(ddHcpS.Of_serverip, ref retVal);
-                AddOptionElement(ddHcpS.Of_vendor, ref retVal);
-                AddOptionElement(new[] { ddHcpS.Of_endcode }, ref retVal);
+                AddOptionElement(offerStruct.Of_tag, ref retVal);
+                AddOptionElement(offerStruct.Of_dhcpmsg, ref retVal);
+                AddOptionElement(offerStruct.Of_netmask, ref retVal);
+                AddOptionElement(offerStruct.Of_release50, ref retVal);
+                AddOptionElement(offerStruct.Of_release87, ref retVal);
+                AddOptionElement(offerStruct.Of_release, ref retVal);
+                AddOptionElement(offerStruct.Of_serverip, ref retVal);
+                AddOptionElement(offerStruct.Of_vendor, ref retVal);
+                AddOptionElement(new[] { offerStruct.Of_endcode }, ref retVal);
 
                 return retVal;
             } catch (System.Exception ex) {
@@ -1817,22 +1817,22 @@ namespace LANSettingTool
         /// <summary>
         ///★送信データの作成(ack)
         /// </summary>
-        private byte[] BuildDataStructure_Ack(DHCPop_Ack_struct ddHcpS)
+        private byte[] BuildDataStructure_Ack(DHCPop_Ack_struct ackStruct)
         {
             byte[] retVal = null;
 
             try {
                 retVal = new byte[0];
-                AddOptionElement(ddHcpS.Ac_tag, ref retVal);
-                AddOptionElement(ddHcpS.Ac_dhcpmsg, ref retVal);
-                AddOptionElement(ddHcpS.Ac_release50, ref retVal);
-                AddOptionElement(ddHcpS.Ac_release87, ref retVal);
-                AddOptionElement(ddHcpS.Ac_release, ref retVal);
-                AddOptionElement(ddHcpS.Ac_serverip, ref retVal);
-                AddOptionElement(ddHcpS.Ac_netmask, ref retVal);
-                AddOptionElement(ddHcpS.Ac_gateway, ref retVal);
-                AddOptionElement(ddHcpS.Ac_vendor, ref retVal);
-                AddOptionElement(new[] { ddHcpS.Ac_endcode }, ref retVal);
+                AddOptionElement(ackStruct.Ac_tag, ref retVal);
+                AddOptionElement(ackStruct.Ac_dhcpmsg, ref retVal);
+                AddOptionElement(ackStruct.Ac_release50, ref retVal);
+                AddOptionElement(ackStruct.Ac_release87, ref retVal);
+                AddOptionElement(ackStruct.Ac_release, ref retVal);
+                AddOptionElement(ackStruct.Ac_serverip, ref retVal);
+                AddOptionElement(ackStruct.Ac_netmask, ref retVal);
+                AddOptionElement(ackStruct.Ac_gateway, ref retVal);
+                AddOptionElement(ackStruct.Ac_vendor, ref retVal);
+                AddOptionElement(new[] { ackStruct.Ac_endcode }, ref retVal);
 
                 return retVal;
             } catch (System.Exception ex) {
