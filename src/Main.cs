@@ -136,8 +136,7 @@ namespace LANSettingTool
 
             if (File.Exists(exe_path + MainUI[12]) == true)
             {
-                Image img = Image.FromFile(exe_path + MainUI[12]);
-                pictureBox_logo.Image = img;
+                pictureBox_logo.Image = Image.FromFile(exe_path + MainUI[12]);
             }
             else
             {
@@ -449,7 +448,7 @@ namespace LANSettingTool
                                 byte[] vendor = new byte[58];
                                 vendor[0] = 43;
                                 vendor[1] = 56;
-                                for (int i = 2; i < 58; i++) {
+                                for (int i = 2; i < vendor.Length; i++) {
                                     vendor[i] = op_discoverStruct.Di_vendor[i];
                                 }
                                 op_offerStruct.Of_vendor = vendor;
@@ -836,7 +835,7 @@ namespace LANSettingTool
             }
 
             //入力されている数値の先頭文字'0'は省略する
-            for (int i = 0; i < 12; i++) {
+            for (int i = 0; i < textBox_lanaddress.Length; i++) {
                 if (textBox_lanaddress[i].Text.Length == 3 && textBox_lanaddress[i].Text.StartsWith("0")) {
                     textBox_lanaddress[i].Text = textBox_lanaddress[i].Text.Remove(0, 1);
                 }
@@ -969,7 +968,7 @@ namespace LANSettingTool
             byte[] vendor = new byte[58];
             vendor[0] = 0x2b;
             vendor[1] = 0x38;
-            for (int i = 2; i < 58; i++) {
+            for (int i = 2; i < vendor.Length; i++) {
                 switch (i) {
                     case 44:
                         vendor[i++] = nets[0];
@@ -1182,7 +1181,7 @@ namespace LANSettingTool
         {
 
             //数字、バックスペースキー（0-9, BackSpace）監視、それ以外の文字を不許可
-            if ((e.KeyChar >= '0' && e.KeyChar <= '9') || e.KeyChar == (char)8)
+            if ((e.KeyChar >= '0' && e.KeyChar <= '9') || e.KeyChar == (char)Keys.Back)
             {
 
                 //3文字入力されたらFocusを次のtextboxへ
@@ -1397,7 +1396,7 @@ namespace LANSettingTool
             }
 
             //proflie3件とも失敗時
-            if (cnt == 3)
+            if (cnt == profiles.Length)
             {
                 return false;
             }
