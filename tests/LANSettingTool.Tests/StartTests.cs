@@ -139,7 +139,8 @@ namespace LANSettingTool.Tests
             using (AppDriver app = AppDriver.StartMain())
             {
                 Assert.NotNull(app.Main);
-                AppDriver.WaitFor(() => { Socket free = AppDriver.BindPort67(); free?.Close(); return free == null ? "taken" : null; }, "port 67 taken by the search");
+                // read from the socket table: a probe bound at the moment the search binds would make it fail
+                AppDriver.WaitFor(() => File.ReadAllText("/proc/net/udp").Contains(":0043 ") ? "taken" : null, "port 67 taken by the search");
             }
             Socket socket = AppDriver.BindPort67();
             Assert.NotNull(socket);
