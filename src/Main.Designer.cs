@@ -711,8 +711,8 @@ namespace LANSettingTool
         public const int ACK_OFFSET = 92;
 
         public int count;
-        public bool blsend;
-        public int insend;
+        public volatile bool blsend;
+        public volatile int insend;
 
     }
 }

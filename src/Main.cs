@@ -613,8 +613,6 @@ namespace LANSettingTool
                                 {
                                     if (pinf.Macaddress == prtInfo.Macaddress)
                                     {
-                                        blsend = false;
-
                                         if (bllog)
                                         {
                                             OutputDebugLog("RequestData : Ack send : Success");
@@ -657,6 +655,9 @@ namespace LANSettingTool
                                             }
                                             insend = -10;
                                         }
+
+                                        //結果を格納してから応答確認済みにする
+                                        blsend = false;
                                     }
                                 }
                             }
@@ -1006,18 +1007,23 @@ namespace LANSettingTool
 
             //送信データ作成
             byte[] sendBytes = BuildDataStructure(dhcs);
-            insend = send(sendBytes, IPAddresss[sendIndex], ipdata);
+            //応答未確認（送信前に設定し、すぐ届く応答も受け取る）
+            insend = 0;
+            blsend = true;
+            int result = send(sendBytes, IPAddresss[sendIndex], ipdata);
             if (bllog)
             {
-                OutputDebugLog("Ack data is send : result = " + insend.ToString());
+                OutputDebugLog("Ack data is send : result = " + result.ToString());
+            }
+            if (result != 0)
+            {
+                insend = result;
+                blsend = false;
             }
 
             //応答確認
             if (insend == 0)
             {
-                //応答未確認
-                blsend = true;
-
                 int waitCount = 0;
                 while (true)
                 {
