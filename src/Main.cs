@@ -1679,6 +1679,7 @@ namespace LANSettingTool
             int retryCnt;
             int ret;
             int snd_ex = -2004;
+            UdpClient udpForClientS = null;
 
             for (retryCnt = 0; retryCnt < int.Parse(SettingValue[2]) / 2; retryCnt++)
             {
@@ -1686,7 +1687,7 @@ namespace LANSettingTool
                 try
                 {
                     //送信用発送ポート(送信元IPを指定しないと狙ったポートからの送信が不確実になるためIP指定）
-                    UdpClient udpForClientS = new UdpClient(new IPEndPoint(hostIPaddress, 0));
+                    udpForClientS = new UdpClient(new IPEndPoint(hostIPaddress, 0));
                     udpForClientS.Client.SendTimeout = int.Parse(SettingValue[3]);        //データ送信(write)のタイムアウト値
 
                     if (bllog)
@@ -1726,7 +1727,7 @@ namespace LANSettingTool
                 catch(SocketException)
                 {
                     //UDP詰まり
-                    if (retryCnt + 1 < int.Parse(SettingValue[3]))
+                    if (retryCnt + 1 >= int.Parse(SettingValue[2]) / 2)
                     {
                         break;
                     }
@@ -1741,6 +1742,14 @@ namespace LANSettingTool
                     //なんらかのエラー（NW異常）
                     snd_ex = -2003;
                     break;
+                }
+                finally
+                {
+                    //例外時もソケットを閉じる
+                    if (udpForClientS != null)
+                    {
+                        udpForClientS.Close();
+                    }
                 }
             }
 

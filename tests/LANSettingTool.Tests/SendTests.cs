@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using System.Net;
 using System.Windows.Forms;
 using Xunit;
 
@@ -60,6 +62,10 @@ namespace LANSettingTool.Tests
                 printer.Stop();
                 SendNewSettings(app);
                 Assert.Equal(app.Text("ErrMessage", 23), app.Message());
+
+                // a send that the network refuses fails with its error code and leaves no socket bound
+                Assert.Equal(-2004, app.On(() => app.Main.send(new byte[1], IPAddress.Parse("10.77.0.1"), "10.99.0.1")));
+                Assert.DoesNotContain(" 01004D0A:", File.ReadAllText("/proc/net/udp"));
             }
         }
 
