@@ -817,7 +817,7 @@ namespace LANSettingTool
 
                 //IPaddress 入力値チェック
                 if(i == 0) {
-                    if(int.Parse(textBox_lanaddress[i].Text) < 1 || int.Parse(textBox_lanaddress[i].Text) > 223) {
+                    if(!int.TryParse(textBox_lanaddress[i].Text, out int octet) || octet < 1 || octet > 223) {
                         WarningMessage(ErrMessage[11], this.Text, Culture);
                         textBox_lanaddress[i].Focus();
                         textBox_lanaddress[i].SelectAll();
@@ -825,7 +825,7 @@ namespace LANSettingTool
                     }
                 }
                 else {
-                    if(int.Parse(textBox_lanaddress[i].Text) < 0 || int.Parse(textBox_lanaddress[i].Text) > 255) {
+                    if(!int.TryParse(textBox_lanaddress[i].Text, out int octet) || octet < 0 || octet > 255) {
                         WarningMessage(ErrMessage[12], this.Text, Culture);
                         textBox_lanaddress[i].Focus();
                         textBox_lanaddress[i].SelectAll();
