@@ -1221,12 +1221,12 @@ namespace LANSettingTool
         /// </summary>
         private void TextBox_lanaddress_MouseDown(object sender, MouseEventArgs e)
         {
-            if (this.TextFocusName.CompareTo(this.ActiveControl.Name) != 0)
+            if (this.TextFocusName.CompareTo(((TextBox)sender).Name) != 0)
             {
                 //TextBoxすべて選択
-                ((TextBox)this.ActiveControl).SelectAll();
+                ((TextBox)sender).SelectAll();
 
-                this.TextFocusName = this.ActiveControl.Name;
+                this.TextFocusName = ((TextBox)sender).Name;
             }
         }
 

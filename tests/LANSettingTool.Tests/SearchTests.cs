@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
@@ -90,6 +91,13 @@ namespace LANSettingTool.Tests
                 // a dot in an empty box stays there
                 app.Type(".");
                 Assert.Same(app.Boxes[2], app.On(() => app.Main.ActiveControl));
+
+                // a right click on a box while the list has the focus selects all of that box
+                TextBox box = app.Boxes[0];
+                MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+                app.On(() => app.Control<ListView>("listView_search").Focus());
+                app.On(() => wndProc.Invoke(box, new object[] { Message.Create(box.Handle, 0x0204, IntPtr.Zero, IntPtr.Zero) }));
+                Assert.Equal(3, app.On(() => box.SelectionLength));
             }
         }
 
