@@ -588,7 +588,7 @@ namespace LANSettingTool
                                 if (rescheck == false)
                                 {
                                     //未登録のため、追加
-                                    listsearchprinter.Add(pinf);
+                                    lock (listsearchprinter) listsearchprinter.Add(pinf);
                                     //★デバイスの情報を受け取った時にメインコンポーネントで処理を実行する
                                     backgroundWorker_printersearch.ReportProgress(-1, listsearchprinter.Count - 1);
                                     if (bllog)
@@ -599,7 +599,7 @@ namespace LANSettingTool
                                 else
                                 {
                                     //登録済みのため、変更
-                                    listsearchprinter[res_index] = pinf;
+                                    lock (listsearchprinter) listsearchprinter[res_index] = pinf;
                                     //★デバイスの情報を受け取った時にメインコンポーネントで処理を実行する
                                     backgroundWorker_printersearch.ReportProgress(res_index);
                                     if (bllog)
@@ -731,7 +731,11 @@ namespace LANSettingTool
                     }
                 }
 
-                if (listsearchprinter[idx].ReadyToSend == true)
+                //検索スレッドが書き換えるため、一度に取り出す
+                PrinterInfomation sel;
+                lock (listsearchprinter) sel = listsearchprinter[idx];
+
+                if (sel.ReadyToSend == true)
                 {
                     string[] addr = listView_search.FocusedItem.SubItems[0].Text.Split('.');
                     textBox_ipaddress1.Text = addr[0];
@@ -739,13 +743,13 @@ namespace LANSettingTool
                     textBox_ipaddress3.Text = addr[2];
                     textBox_ipaddress4.Text = addr[3];
 
-                    addr = listsearchprinter[idx].Subnetmask.Split('.');
+                    addr = sel.Subnetmask.Split('.');
                     textBox_mask1.Text = addr[0];
                     textBox_mask2.Text = addr[1];
                     textBox_mask3.Text = addr[2];
                     textBox_mask4.Text = addr[3];
 
-                    addr = listsearchprinter[idx].Defaultgateway.Split('.');
+                    addr = sel.Defaultgateway.Split('.');
                     textBox_gateway1.Text = addr[0];
                     textBox_gateway2.Text = addr[1];
                     textBox_gateway3.Text = addr[2];
@@ -754,9 +758,9 @@ namespace LANSettingTool
                     prtInfo.IPaddress = listView_search.FocusedItem.SubItems[0].Text;
                     prtInfo.Macaddress = listView_search.FocusedItem.SubItems[1].Text;
                     prtInfo.Modelname = listView_search.FocusedItem.SubItems[2].Text;
-                    prtInfo.DHCPinfo = listsearchprinter[idx].DHCPinfo;
-                    prtInfo.RequestInfo = listsearchprinter[idx].RequestInfo;
-                    prtInfo.ReadyToSend = listsearchprinter[idx].ReadyToSend;
+                    prtInfo.DHCPinfo = sel.DHCPinfo;
+                    prtInfo.RequestInfo = sel.RequestInfo;
+                    prtInfo.ReadyToSend = sel.ReadyToSend;
 
                     Panel_ipsetting.Enabled = true;
                     button_send.Enabled = true;
