@@ -1705,8 +1705,6 @@ namespace LANSettingTool
                         OutputDebugLog("  Send : byte = " + ret.ToString());
                     }
 
-                    udpForClientS.Close();
-
                     if (ret == sendBytes.Length)
                     { 
                         snd_ex = 0;
@@ -1749,7 +1747,7 @@ namespace LANSettingTool
                 }
                 finally
                 {
-                    //例外時もソケットを閉じる
+                    //送信後も例外時もソケットを閉じる
                     if (udpForClientS != null)
                     {
                         udpForClientS.Close();
