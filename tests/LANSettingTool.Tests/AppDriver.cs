@@ -248,16 +248,22 @@ namespace LANSettingTool.Tests
         /// <summary>Types these characters into the focused control, as the keyboard does (WM_CHAR).</summary>
         public void Type(string text)
         {
-            MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
             foreach (char c in text)
             {
-                On(() =>
-                {
-                    Control focused = Main.ActiveControl;
-                    Message m = System.Windows.Forms.Message.Create(focused.Handle, 0x0102, (IntPtr)c, IntPtr.Zero);
-                    wndProc.Invoke(focused, new object[] { m });
-                });
+                Deliver(() => Main.ActiveControl, 0x0102, (IntPtr)c);
             }
+        }
+
+        /// <summary>Hands a window message to a control (chosen on the UI thread) as the message loop does.</summary>
+        public void Deliver(Func<Control> target, int msg, IntPtr wParam)
+        {
+            MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+            On(() =>
+            {
+                Control control = target();
+                Message m = System.Windows.Forms.Message.Create(control.Handle, msg, wParam, IntPtr.Zero);
+                wndProc.Invoke(control, new object[] { m });
+            });
         }
 
         /// <summary>Waits until the program has returned from Program.Main.</summary>

@@ -94,9 +94,8 @@ namespace LANSettingTool.Tests
 
                 // a right click on a box while the list has the focus selects all of that box
                 TextBox box = app.Boxes[0];
-                MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
                 app.On(() => app.Control<ListView>("listView_search").Focus());
-                app.On(() => wndProc.Invoke(box, new object[] { Message.Create(box.Handle, 0x0204, IntPtr.Zero, IntPtr.Zero) }));
+                app.Deliver(() => box, 0x0204, IntPtr.Zero);
                 Assert.Equal(3, app.On(() => box.SelectionLength));
             }
         }
